@@ -93,6 +93,11 @@ namespace eShiksha.CLASSES
         public static string DatabaseBackupPath2;
         public static string DatabaseBackupPath3;
 
+        public static string WebSiteDownloadURL;
+        public static string ClientBackupSQLAndReportFolder;
+        public static string ClientCode;
+        public static string LocalDocumentPath;
+
         public static string AyPassword;
         public static string FyPassword;
 
