@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using eShiksha.CLASSES;
+
+namespace eShiksha.Tests
+{
+    /// <summary>Closes message boxes as they open (its Timer ticks inside their modal loop) and keeps their text.</summary>
+    public sealed class MessageBoxes : IDisposable
+    {
+        public readonly List<string> Texts = new List<string>();
+        readonly Timer timer = new Timer { Interval = 30 };
+        static readonly FieldInfo TextField = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic)
+            .GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        public MessageBoxes()
+        {
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => TextField.DeclaringType.IsInstanceOfType(f)).ToList())
+                {
+                    Texts.Add((string)TextField.GetValue(box));
+                    box.DialogResult = DialogResult.OK;
+                }
+            };
+            timer.Start();
+        }
+
+        public string All => string.Join("\n", Texts);
+
+        public void Dispose() => timer.Dispose();
+    }
+
+    /// <summary>Databases on the SQL Server stand-in, made from Schema.sql by its create-database script.</summary>
+    public static class Db
+    {
+        static readonly string Root = FindRoot();
+
+        static string FindRoot()
+        {
+            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(dir.FullName, "stubs"))) dir = dir.Parent;
+            return dir.FullName;
+        }
+
+        public static void Create(string name)
+        {
+            SqlConnection.ClearAllPools();
+            var start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "stubs/SqlServer/createdb.sh") + "\" \"" + name + "\"")
+            { UseShellExecute = false, RedirectStandardError = true };
+            using (var p = Process.Start(start))
+            {
+                string error = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                if (p.ExitCode != 0) throw new Exception("createdb " + name + ": " + error);
+            }
+        }
+
+        public static void Settings()
+        {
+            clsGlobalVariables.ServerName = "127.0.0.1,1433";
+            clsGlobalVariables.ServerUserName = "sa";
+            clsGlobalVariables.ServerPassword = "sa";
+            clsGlobalVariables.BackendDatabase = "SQL";
+        }
+
+        static SqlConnection Open(string database)
+        {
+            var con = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + database + ";User ID=sa;Password=sa");
+            con.Open();
+            return con;
+        }
+
+        public static void Run(string database, string sql)
+        {
+            using (var con = Open(database))
+            using (var cmd = new SqlCommand(sql, con))
+                cmd.ExecuteNonQuery();
+        }
+
+        public static DataTable Query(string database, string sql)
+        {
+            var table = new DataTable();
+            using (var con = Open(database))
+            using (var adapter = new SqlDataAdapter(sql, con))
+                adapter.Fill(table);
+            return table;
+        }
+
+        public static object Scalar(string database, string sql) => Query(database, sql).Rows[0][0];
+    }
+}

@@ -1,0 +1,21 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, starts the stand-ins, and runs the tests under Mono and Xvfb.
+# The last line it prints is "N passed, N failed".
+set -e
+root=$(cd "$(dirname "$0")/.." && pwd)
+bash "$root/stubs/SqlServer/start.sh"
+dotnet build -c Release "$root/tests/eShiksha.Tests.csproj" -v q -nologo
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+out="$root/tests/bin/Release/net48"
+export MONO_IOMAP=all
+set +e
+xvfb-run -a -s "-screen 0 1024x768x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  "$out/eShiksha.Tests.dll" -parallel none -noshadow -xml "$out/results.xml" "$@"
+set -e
+python3 - "$out/results.xml" <<'PY'
+import sys, xml.etree.ElementTree as ET
+a = ET.parse(sys.argv[1]).getroot().find("assembly")
+passed, failed = int(a.get("passed")), int(a.get("failed")) + int(a.get("errors", "0"))
+print(f"{passed} passed, {failed} failed")
+sys.exit(1 if failed or passed == 0 else 0)
+PY
