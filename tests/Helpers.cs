@@ -37,6 +37,40 @@ namespace eShiksha.Tests
         public void Dispose() => timer.Dispose();
     }
 
+    public static class App
+    {
+        /// <summary>
+        /// Runs the program's own Main; once its window is up, drive() works it as a user would.
+        /// When drive() leaves the window open, it is closed. Returns the message boxes shown.
+        /// </summary>
+        public static MessageBoxes Run(Action<frmSoftwareUpdate> drive)
+        {
+            var boxes = new MessageBoxes();
+            clsGlobalVariables.SoftwareUpdate = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = clsGlobalVariables.SoftwareUpdate;
+                if (form == null || !form.Visible) return;
+                timer.Stop();
+                drive(form);
+                if (!form.IsDisposed) form.Close();
+            };
+            timer.Start();
+            typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            boxes.Dispose();
+            return boxes;
+        }
+
+        /// <summary>A button of the window, then the password panel and OK.</summary>
+        public static void Click(frmSoftwareUpdate form, Button button, string password)
+        {
+            button.PerformClick();
+            form.Controls.Find("txtSecondPassword", true)[0].Text = password;
+            ((Button)form.Controls.Find("btnOkPassword", true)[0]).PerformClick();
+        }
+    }
+
     /// <summary>Databases on the SQL Server stand-in, made from Schema.sql by its create-database script.</summary>
     public static class Db
     {
@@ -60,6 +94,12 @@ namespace eShiksha.Tests
                 p.WaitForExit();
                 if (p.ExitCode != 0) throw new Exception("createdb " + name + ": " + error);
             }
+        }
+
+        public static void Drop(string name)
+        {
+            SqlConnection.ClearAllPools();
+            Run("postgres", "DROP DATABASE IF EXISTS \"" + name + "\" WITH (FORCE)");
         }
 
         public static void Settings()

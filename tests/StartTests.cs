@@ -1,6 +1,4 @@
 using System;
-using System.Reflection;
-using System.Windows.Forms;
 using eShiksha.CLASSES;
 using Xunit;
 
@@ -16,22 +14,12 @@ namespace eShiksha.Tests
             Db.Run("eShikshaMain", "INSERT INTO AyMaster VALUES (4,'2023-24','06/01/2023','05/31/2024','School',false,'Y',false);" +
                 "INSERT INTO AyMaster VALUES (5,'2024-25','06/01/2024','05/31/2025','School',true,'N',false);" +
                 "INSERT INTO FyMaster VALUES (7,'2024-25','04/01/2024','03/31/2025',true,false)");
-            clsGlobalVariables.SoftwareUpdate = null;
             string title = null;
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var form = clsGlobalVariables.SoftwareUpdate;
-                if (form == null || !form.Visible) return;
-                timer.Stop();
-                title = form.Controls["lblFormName"].Text;
-                form.Close();
-            };
-            timer.Start();
 
-            typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            var boxes = App.Run(form => title = form.Controls["lblFormName"].Text);
 
             Assert.Equal("Software Update", title);
+            Assert.Empty(boxes.Texts);
             Assert.Equal(5, clsGlobalVariables.AyCode);
             Assert.Equal("School24-25", clsGlobalVariables.SchoolDatabaseName);
             Assert.Equal(new DateTime(2024, 6, 1), clsGlobalVariables.AyFromDate);

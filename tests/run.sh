@@ -7,9 +7,11 @@ bash "$root/stubs/SqlServer/start.sh"
 dotnet build -c Release "$root/tests/eShiksha.Tests.csproj" -v q -nologo
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 out="$root/tests/bin/Release/net48"
+# The runner sits beside the program, so Application.StartupPath is the build folder as in a real run.
+cp -n "$packages/xunit.runner.console/2.9.3/tools/net48/"* "$out/"
 export MONO_IOMAP=all
 set +e
-xvfb-run -a -s "-screen 0 1024x768x24" mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+xvfb-run -a -s "-screen 0 1024x768x24" mono "$out/xunit.console.exe" \
   "$out/eShiksha.Tests.dll" -parallel none -noshadow -xml "$out/results.xml" "$@"
 set -e
 python3 - "$out/results.xml" <<'PY'

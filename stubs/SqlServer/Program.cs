@@ -351,7 +351,10 @@ class Session
                 using (var reader = cmd.ExecuteReader())
                 {
                     if (reader.FieldCount == 1 && reader.GetDataTypeName(0) == "refcursor")
-                        while (reader.Read()) cursors.Add(reader.GetString(0));
+                    {
+                        while (reader.Read())
+                            if (!reader.IsDBNull(0)) cursors.Add(reader.GetString(0));
+                    }
                     else
                         WriteResults(reader, w, 0xFF);
                 }
@@ -368,6 +371,7 @@ class Session
         }
         catch (Exception ex)
         {
+            Console.Error.WriteLine($"{name}: {ex}");
             try { tx?.Rollback(); } catch { }
             w.Error(ex is PostgresException pe ? pe.MessageText : ex.Message, 50000, name);
             w.ReturnStatus(-6);
