@@ -881,9 +881,9 @@ namespace eShiksha
                     //Data Copy From StudInfo to StudInfoAll
                     strQuery = "INSERT INTO StudInfoAll Select * from StudInfo Where RegNo = 0";
                     clsCommonClass.fnQueryInsertUpdateDelete(strQuery);
-                    MessageBox.Show("Last Year Student Import In Admission Enquiry Form...", "Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    Application.Exit();
                 }
+                MessageBox.Show("Last Year Student Import In Admission Enquiry Form...", "Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Application.Exit();
                 #endregion
             }
             #endregion
