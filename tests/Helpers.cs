@@ -62,6 +62,18 @@ namespace eShiksha.Tests
             return boxes;
         }
 
+        /// <summary>Runs an action inside a message loop, as the program does, so that its Application.Exit ends only that loop.</summary>
+        public static MessageBoxes InLoop(Action action)
+        {
+            var boxes = new MessageBoxes();
+            var timer = new Timer { Interval = 10 };
+            timer.Tick += (s, e) => { timer.Stop(); action(); };
+            timer.Start();
+            Application.Run(new Form());
+            boxes.Dispose();
+            return boxes;
+        }
+
         /// <summary>A button of the window, then the password panel and OK.</summary>
         public static void Click(frmSoftwareUpdate form, Button button, string password)
         {

@@ -45,6 +45,7 @@ CREATE TABLE SMSSending (TID bigint, FormName text, Message text, MobileNo text,
 CREATE TABLE CustomerMaster (TID bigint, RegDate timestamp, CustomerName text, Address text, CityName text, MobNo text,
     UserCode bigint, CurrentFlag text, DataType text, Nationality text, SupplierType bigint, FatherHusbandName text,
     PhoneNo text, Photo text, PanCardNo text);
+CREATE TABLE LanMaster (FormName text, LanCode bigint);
 
 CREATE FUNCTION SP_EditRecord(RecordSelection text, FieldCode bigint DEFAULT NULL) RETURNS refcursor AS $$
 DECLARE c refcursor;
@@ -118,3 +119,78 @@ BEGIN
         || COALESCE(' WHERE ' || NULLIF(WhereCondition, ''), '') INTO code;
     RETURN code;
 END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION SP_GetMaxCodeSMS(TableName text, FieldName text, FormName text) RETURNS bigint AS $$
+DECLARE code bigint;
+BEGIN
+    EXECUTE format('SELECT COALESCE(MAX(%I), 0) + 1 FROM %I WHERE FormName = $1', lower(FieldName), lower(TableName))
+        INTO code USING FormName;
+    RETURN code;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION SP_GetLanMaxCode(FormName text) RETURNS bigint AS $$
+    SELECT COALESCE(MAX(l.LanCode), 0) + 1 FROM LanMaster l WHERE l.FormName = SP_GetLanMaxCode.FormName;
+$$ LANGUAGE sql;
+
+-- The code (first column) of the record of a table whose name (second column) is FieldName.
+CREATE FUNCTION SP_GetRecordCode(RecordSelection text, FieldName text) RETURNS bigint AS $$
+DECLARE code_column text; name_column text; code bigint;
+BEGIN
+    SELECT column_name INTO code_column FROM information_schema.columns
+        WHERE table_name = lower(RecordSelection) AND ordinal_position = 1;
+    SELECT column_name INTO name_column FROM information_schema.columns
+        WHERE table_name = lower(RecordSelection) AND ordinal_position = 2;
+    EXECUTE format('SELECT %I FROM %I WHERE %I = $1', code_column, lower(RecordSelection), name_column)
+        INTO code USING FieldName;
+    RETURN code;
+END $$ LANGUAGE plpgsql;
+
+-- A master record from its column list and value list (the code column's value left out): a new
+-- code when MaxCode is 0, else the record of that code is replaced. Returns the code.
+CREATE FUNCTION SP_CRUDInsertMasters(TableName text, FieldName text, MaxCode bigint, FieldNameAll text,
+    FieldValueAll text, CurrentFlag text DEFAULT NULL) RETURNS bigint AS $$
+DECLARE code bigint := MaxCode;
+BEGIN
+    IF code IS NULL OR code <= 0 THEN
+        EXECUTE format('SELECT COALESCE(MAX(%I), 0) + 1 FROM %I', lower(FieldName), lower(TableName)) INTO code;
+    ELSE
+        EXECUTE format('DELETE FROM %I WHERE %I = $1', lower(TableName), lower(FieldName)) USING code;
+    END IF;
+    EXECUTE format('INSERT INTO %I (%s) VALUES (%s, %s)', lower(TableName), FieldNameAll, code,
+        regexp_replace(FieldValueAll, '(^|,)N''', '\1''', 'g'));
+    RETURN code;
+END $$ LANGUAGE plpgsql;
+
+-- Code and name of each record of a table, or the rows of SQLQuery when it is not '-'.
+CREATE FUNCTION SP_CRUDFillList(SQLQuery text, TableName text, FieldCode text, FieldName text,
+    FieldNameOrderBy text, OrgCode bigint DEFAULT NULL) RETURNS refcursor AS $$
+DECLARE c refcursor;
+BEGIN
+    IF SQLQuery = '-' THEN
+        OPEN c FOR EXECUTE format('SELECT %I, %I FROM %I ORDER BY %I', lower(FieldCode), lower(FieldName),
+            lower(TableName), lower(FieldNameOrderBy));
+    ELSE
+        OPEN c FOR EXECUTE SQLQuery;
+    END IF;
+    RETURN c;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION SP_CRUDInsertUpdateDeleteRecord(Query text) RETURNS void AS $$
+BEGIN
+    EXECUTE Query;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION SP_SaveCustomerMaster(TID bigint, RegDate timestamp, CustomerName text, Address text, CityName text,
+    MobNo text, UserCode bigint, CurrentFlag text, DataType text, Nationality text, SupplierType bigint,
+    FatherHusbandName text, PhoneNo text, Photo text, PanCardNo text) RETURNS bigint AS $$
+DECLARE code bigint;
+BEGIN
+    SELECT COALESCE(MAX(c.TID), 0) + 1 INTO code FROM CustomerMaster c;
+    INSERT INTO CustomerMaster VALUES (code, RegDate, CustomerName, Address, CityName, MobNo, UserCode, CurrentFlag,
+        DataType, Nationality, SupplierType, FatherHusbandName, PhoneNo, Photo, PanCardNo);
+    RETURN code;
+END $$ LANGUAGE plpgsql;
+
+CREATE FUNCTION SP_UpdateSMSSending(TID bigint) RETURNS void AS $$
+    UPDATE SMSSending s SET SendFlag = 'Y' WHERE s.TID = SP_UpdateSMSSending.TID;
+$$ LANGUAGE sql;
