@@ -74,6 +74,14 @@ namespace eShiksha.Tests
             return boxes;
         }
 
+        /// <summary>Awaits a call inside a message loop, so its continuations and message boxes run on this thread.</summary>
+        public static T Await<T>(Func<System.Threading.Tasks.Task<T>> call, out MessageBoxes boxes)
+        {
+            T result = default(T);
+            boxes = InLoop(async () => { result = await call(); Application.ExitThread(); });
+            return result;
+        }
+
         /// <summary>A button of the window, then the password panel and OK.</summary>
         public static void Click(frmSoftwareUpdate form, Button button, string password)
         {

@@ -4,12 +4,15 @@
 set -e
 root=$(cd "$(dirname "$0")/.." && pwd)
 bash "$root/stubs/SqlServer/start.sh"
+bash "$root/stubs/WebService/start.sh"
 dotnet build -c Release "$root/tests/eShiksha.Tests.csproj" -v q -nologo
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 out="$root/tests/bin/Release/net48"
 # The runner sits beside the program, so Application.StartupPath is the build folder as in a real run.
 cp -n "$packages/xunit.runner.console/2.9.3/tools/net48/"* "$out/"
 export MONO_IOMAP=all
+# The SMS gateways are reached through the web service stand-in, as a proxy.
+export http_proxy=http://127.0.0.1:${WEBPORT:-8090} no_proxy=127.0.0.1,localhost
 set +e
 xvfb-run -a -s "-screen 0 1024x768x24" mono "$out/xunit.console.exe" \
   "$out/eShiksha.Tests.dll" -parallel none -noshadow -xml "$out/results.xml" "$@"
