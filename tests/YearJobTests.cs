@@ -40,8 +40,10 @@ namespace eShiksha.Tests
         public void AcademicYearRollsTheSchoolIntoANewYear()
         {
             Year();
-            Directory.CreateDirectory(Path.Combine(Folder, "School2024-25", "Reports"));
-            File.WriteAllText(Path.Combine(Folder, "School2024-25", "Reports", "Fee.rpt"), "report");
+            foreach (string year in new[] { "School2024-25", "School2025-26" })
+                if (Directory.Exists(Path.Combine(Folder, year))) Directory.Delete(Path.Combine(Folder, year), true);
+            Directory.CreateDirectory(Path.Combine(Folder, "School2024-25"));
+            File.WriteAllText(Path.Combine(Folder, "School2024-25", "Fee.rpt"), "report");
             File.Delete(Path.Combine(Folder, "Database", School + ".bak"));
 
             var boxes = App.Run(form => App.Click(form, form.btnSoftwareUpdate, "AY@24"));
@@ -50,7 +52,7 @@ namespace eShiksha.Tests
             var years = Db.Query(Main, "SELECT AyCode, AyName, FromDate, ToDate, DatabaseName, TCAndAdmissionLock FROM AyMaster ORDER BY AyCode");
             Assert.Equal(new object[] { 2L, "2025-26", new DateTime(2025, 6, 1), new DateTime(2026, 5, 31), "Sch", "N" }, years.Rows[1].ItemArray);
             Assert.Equal("Y", years.Rows[0]["TCAndAdmissionLock"]);
-            Assert.Equal("report", File.ReadAllText(Path.Combine(Folder, "School2025-26", "Reports", "Fee.rpt")));
+            Assert.Equal("report", File.ReadAllText(Path.Combine(Folder, "School2025-26", "Fee.rpt")));
             Assert.True(File.Exists(Path.Combine(Folder, "Database", School + ".bak")));
 
             Assert.Equal(2L, Db.Scalar(NewSchool, "SELECT MAX(AyCode) FROM AyMaster"));
