@@ -384,13 +384,13 @@ static class TdsValue
 {
     static readonly DateTime Base1900 = new(1900, 1, 1);
 
-    /// <summary>Reads a TYPE_INFO and its value from an RPC parameter.</summary>
+    /// <summary>Reads a TYPE_INFO and its value from an RPC parameter: the types the program sends.</summary>
     public static object Read(byte[] p, ref int pos)
     {
         byte type = p[pos++];
         switch (type)
         {
-            case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: // INTN BITN FLTN DATETIMN MONEYN GUID
+            case 0x26: case 0x68: case 0x6D: case 0x6F: // INTN BITN FLTN DATETIMN
             {
                 pos++; // max length
                 int len = p[pos++];
@@ -401,58 +401,31 @@ static class TdsValue
                     0x26 => len switch { 1 => (long)v[0], 2 => BitConverter.ToInt16(v), 4 => BitConverter.ToInt32(v), _ => BitConverter.ToInt64(v) },
                     0x68 => v[0] != 0,
                     0x6D => len == 4 ? BitConverter.ToSingle(v) : BitConverter.ToDouble(v),
-                    0x6F => len == 4
+                    _ => len == 4
                         ? Base1900.AddDays(BitConverter.ToUInt16(v)).AddMinutes(BitConverter.ToUInt16(v.Slice(2)))
-                        : Base1900.AddDays(BitConverter.ToInt32(v)).AddTicks((long)Math.Round(BitConverter.ToUInt32(v.Slice(4)) * (TimeSpan.TicksPerSecond / 300.0))),
-                    0x6E => (len == 4 ? BitConverter.ToInt32(v) : ((long)BitConverter.ToInt32(v) << 32) | BitConverter.ToUInt32(v.Slice(4))) / 10000m,
-                    _ => new Guid(v).ToString()
+                        : Base1900.AddDays(BitConverter.ToInt32(v)).AddTicks((long)Math.Round(BitConverter.ToUInt32(v.Slice(4)) * (TimeSpan.TicksPerSecond / 300.0)))
                 };
             }
-            case 0x6A: case 0x6C: // DECIMALN NUMERICN
+            case 0xE7: case 0xEF: // NVARCHAR NCHAR
             {
-                pos++; pos++; byte scale = p[pos++];
-                int len = p[pos++];
-                if (len == 0) return null;
-                bool positive = p[pos] == 1;
-                var magnitude = new System.Numerics.BigInteger(new ReadOnlySpan<byte>(p, pos + 1, len - 1), isUnsigned: true);
-                pos += len;
-                decimal d = (decimal)magnitude / (decimal)Math.Pow(10, scale);
-                return positive ? d : -d;
-            }
-            case 0x28: // DATEN
-            {
-                int len = p[pos++];
-                if (len == 0) return null;
-                int days = p[pos] | p[pos + 1] << 8 | p[pos + 2] << 16; pos += 3;
-                return new DateTime(1, 1, 1).AddDays(days);
-            }
-            case 0xE7: case 0xA7: case 0xEF: case 0xAF: case 0xA5: case 0xAD: // (N)VARCHAR (N)CHAR VARBINARY BINARY
-            {
-                int max = BitConverter.ToUInt16(p, pos); pos += 2;
-                bool text = type != 0xA5 && type != 0xAD;
-                if (text) pos += 5; // collation
-                byte[] bytes;
-                if (max == 0xFFFF)
-                {
-                    ulong total = BitConverter.ToUInt64(p, pos); pos += 8;
-                    if (total == ulong.MaxValue) return null;
-                    var ms = new MemoryStream();
-                    while (true)
-                    {
-                        int chunk = BitConverter.ToInt32(p, pos); pos += 4;
-                        if (chunk == 0) break;
-                        ms.Write(p, pos, chunk); pos += chunk;
-                    }
-                    bytes = ms.ToArray();
-                }
-                else
+                int max = BitConverter.ToUInt16(p, pos); pos += 2 + 5; // max length, collation
+                if (max != 0xFFFF)
                 {
                     int len = BitConverter.ToUInt16(p, pos); pos += 2;
                     if (len == 0xFFFF) return null;
-                    bytes = p[pos..(pos + len)]; pos += len;
+                    pos += len;
+                    return Encoding.Unicode.GetString(p, pos - len, len);
                 }
-                if (!text) return Convert.ToHexString(bytes);
-                return type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(bytes) : Encoding.Latin1.GetString(bytes);
+                ulong total = BitConverter.ToUInt64(p, pos); pos += 8; // nvarchar(max): chunks
+                if (total == ulong.MaxValue) return null;
+                var text = new MemoryStream();
+                for (int chunk; (chunk = BitConverter.ToInt32(p, pos)) != 0; pos += chunk)
+                {
+                    pos += 4;
+                    text.Write(p, pos, chunk);
+                }
+                pos += 4;
+                return Encoding.Unicode.GetString(text.ToArray());
             }
             default:
                 throw new NotSupportedException($"RPC parameter type 0x{type:X2} is not supported");
