@@ -32,8 +32,6 @@ namespace eShiksha.Tests
             timer.Start();
         }
 
-        public string All => string.Join("\n", Texts);
-
         public void Dispose() => timer.Dispose();
     }
 

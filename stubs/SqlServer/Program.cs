@@ -17,8 +17,8 @@ using Npgsql;
 static class StandIn
 {
     public static int PgPort = 55432;
-    // Procedures kept by CREATE/ALTER PROCEDURE, per database: name -> (parameter names, body).
-    public static readonly Dictionary<string, (string[] Params, string Body)> Procedures = new(StringComparer.OrdinalIgnoreCase);
+    // Procedures kept by CREATE/ALTER PROCEDURE, per database: name -> body, run with the call's parameters.
+    public static readonly Dictionary<string, string> Procedures = new(StringComparer.OrdinalIgnoreCase);
 
     static void Main(string[] args)
     {
@@ -199,8 +199,7 @@ class Session
         if (procedure.Success)
         {
             string body = Regex.Replace(procedure.Groups["body"].Value.Trim(), @"^BEGIN\b(.*)\bEND\s*;?$", "$1", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            string[] names = Regex.Matches(procedure.Groups["params"].Value, @"@(\w+)").Select(m => m.Groups[1].Value).ToArray();
-            lock (StandIn.Procedures) StandIn.Procedures[database + "." + procedure.Groups["name"].Value] = (names, body);
+            lock (StandIn.Procedures) StandIn.Procedures[database + "." + procedure.Groups["name"].Value] = body;
             return;
         }
         int position = 0;
@@ -329,13 +328,13 @@ class Session
         try
         {
             string key = database + "." + name.Split('.').Last().Trim('[', ']');
-            (string[] Params, string Body) kept;
+            string kept;
             bool isKept;
             lock (StandIn.Procedures) isKept = StandIn.Procedures.TryGetValue(key, out kept);
             if (name == "sp_executesql")
                 RunBatch((string)parameters[0].Value, parameters.Skip(2).ToList(), w, 0xFF);
             else if (isKept)
-                RunBatch(kept.Body, parameters, w, 0xFF);
+                RunBatch(kept, parameters, w, 0xFF);
             else
             {
                 tx = pg.BeginTransaction();
@@ -382,7 +381,7 @@ class Session
 
 static class TdsValue
 {
-    static readonly DateTime Base1900 = new(1900, 1, 1);
+    public static readonly DateTime Base1900 = new(1900, 1, 1);
 
     /// <summary>Reads a TYPE_INFO and its value from an RPC parameter: the types the program sends.</summary>
     public static object Read(byte[] p, ref int pos)
@@ -521,7 +520,7 @@ class TokenWriter
                 case 'f': U8(8); ms.Write(BitConverter.GetBytes(Convert.ToDouble(v))); break;
                 case 'd':
                     var d = (DateTime)v;
-                    U8(8); U32((uint)(int)(d.Date - new DateTime(1900, 1, 1)).TotalDays);
+                    U8(8); U32((uint)(int)(d.Date - TdsValue.Base1900).TotalDays);
                     U32((uint)Math.Min(Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond), 300L * 86400 - 1));
                     break;
             }
