@@ -115,6 +115,9 @@ namespace eShiksha.Tests
             Assert.Equal("1234.50", clsCommonClass.fnMarathiToEng("१२३४.५०"));
             Assert.Equal("0", clsCommonClass.fnMarathiToEng("12a"));
             Assert.Equal("215", clsCommonClass.fnMarathiToEngForDonationReceipt("२१५"));
+            Assert.Equal("1250", clsCommonClass.fnMarathiToEngForDonationReceipt("१२५०"));
+            Assert.Equal("500", clsCommonClass.fnMarathiToEngForDonationReceipt("500"));
+            Assert.Equal("0", clsCommonClass.fnMarathiToEngForDonationReceipt("12a"));
             Assert.Equal("सोमवार", clsCommonClass.fnMarathiDayName("Monday"));
             Assert.Equal("", clsCommonClass.fnMarathiDayName("Holiday"));
         }

@@ -556,7 +556,11 @@ namespace eShiksha.CLASSES
                     {
                         string KeyString = AllValue[j].ToString();
 
-                        if (KeyString == "१" || KeyString == "1")
+                        if (KeyString == "०" || KeyString == "0")
+                        {
+                            s1 = s1 + "0";
+                        }
+                        else if (KeyString == "१" || KeyString == "1")
                         {
                             s1 = s1 + "1";
                         }
