@@ -101,16 +101,19 @@ namespace eShiksha.Tests
             return dir.FullName;
         }
 
-        public static void Create(string name)
+        public static void Create(string name) => Script("stubs/SqlServer/createdb.sh", name);
+
+        /// <summary>Runs a script of the repository, as bash SCRIPT ARGUMENT.</summary>
+        public static void Script(string script, string argument = "")
         {
             SqlConnection.ClearAllPools();
-            var start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, "stubs/SqlServer/createdb.sh") + "\" \"" + name + "\"")
+            var start = new ProcessStartInfo("bash", "\"" + Path.Combine(Root, script) + "\" \"" + argument + "\"")
             { UseShellExecute = false, RedirectStandardError = true };
             using (var p = Process.Start(start))
             {
                 string error = p.StandardError.ReadToEnd();
                 p.WaitForExit();
-                if (p.ExitCode != 0) throw new Exception("createdb " + name + ": " + error);
+                if (p.ExitCode != 0) throw new Exception(script + " " + argument + ": " + error);
             }
         }
 

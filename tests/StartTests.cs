@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using eShiksha.CLASSES;
 using Xunit;
 
@@ -25,6 +26,22 @@ namespace eShiksha.Tests
             Assert.Equal(new DateTime(2024, 6, 1), clsGlobalVariables.AyFromDate);
             Assert.Equal(7, clsGlobalVariables.FYCode);
             Assert.Equal("eShikshaMain", Program.objCon.Database);
+        }
+
+        [Fact]
+        public void FirstStartMakesTheExampleYearAndASecondStartKeepsTheDatabase()
+        {
+            foreach (string name in new[] { "eShikshaMain", "eShiksha26-27", "eShiksha27-28" }) Db.Drop(name);
+            Db.Script("stubs/SqlServer/start.sh");
+
+            var boxes = App.Run(form => App.Click(form, form.btnSoftwareUpdate, "ay@26"));
+
+            Assert.Equal("Software Updation Successfully...", boxes.Texts.Last());
+            Assert.Equal("2027-28", Db.Scalar("eShikshaMain", "SELECT AyName FROM AyMaster WHERE AyCode = 2"));
+            Db.Run("eShikshaMain", "INSERT INTO FyMaster (FyCode, FyName) VALUES (2, '2027-28')");
+            Db.Script("stubs/SqlServer/start.sh");
+            Assert.Equal(new object[] { 2L, 2L }, Db.Query("eShikshaMain", "SELECT (SELECT COUNT(*) FROM AyMaster), (SELECT COUNT(*) FROM FyMaster)").Rows[0].ItemArray);
+            Assert.Equal("fy@26", clsCommonClass.DecodePasswordToBase64((string)Db.Scalar("eShikshaMain", "SELECT FyP FROM PYearMaster")));
         }
 
         [Fact]

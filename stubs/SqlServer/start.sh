@@ -28,3 +28,15 @@ if ! listening "$SQLPORT"; then
   for _ in $(seq 120); do listening "$SQLPORT" && break; sleep 0.5; done
   listening "$SQLPORT" || { echo "SQL Server stand-in did not start; see /tmp/eshiksha-sqlserver.log" >&2; exit 1; }
 fi
+
+# A first start, with no main database yet, makes the one named in src/App.config with the example
+# year of src/Database/ExampleYear.sql, and that year's school database. One that exists is kept.
+psql() { "$PGBIN/psql" -q -X -v ON_ERROR_STOP=1 -h 127.0.0.1 -p "$PGPORT" -U postgres "$@"; }
+exists() { [ -n "$(psql -d postgres -tAc "SELECT 1 FROM pg_database WHERE datname = '$1'")" ]; }
+main=$(sed -n 's/.*key="DatabaseName" value="\([^"]*\)".*/\1/p' "$here/../../src/App.config")
+if ! exists "$main"; then
+  "$here/createdb.sh" "$main"
+  psql -d "$main" -f "$here/../../src/Database/ExampleYear.sql"
+  school=$(psql -d "$main" -tAc "SELECT DatabaseName || to_char(FromDate, 'YY-') || to_char(ToDate, 'YY') FROM AyMaster")
+  exists "$school" || "$here/createdb.sh" "$school"
+fi
