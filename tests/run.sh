@@ -16,6 +16,10 @@ export http_proxy=http://127.0.0.1:${WEBPORT:-8090} no_proxy=127.0.0.1,localhost
 set +e
 xvfb-run -a -s "-screen 0 1024x768x24" mono "$out/xunit.console.exe" \
   "$out/eShiksha.Tests.dll" -parallel none -noshadow -xml "$out/results.xml" "$@"
+# The tests leave their own years in the databases that the start uses; dropped, the next start makes the example year.
+PGOPTIONS="-c client_min_messages=warning" "$(ls -d /usr/lib/postgresql/*/bin | sort -V | tail -1)/psql" -q -X -h 127.0.0.1 -p "${PGPORT:-55432}" -U postgres -d postgres \
+  -c 'DROP DATABASE IF EXISTS "eShikshaMain" WITH (FORCE)' -c 'DROP DATABASE IF EXISTS "eShiksha26-27" WITH (FORCE)' \
+  -c 'DROP DATABASE IF EXISTS "eShiksha27-28" WITH (FORCE)'
 set -e
 python3 - "$out/results.xml" <<'PY'
 import sys, xml.etree.ElementTree as ET
