@@ -73,16 +73,17 @@ namespace eShiksha.Tests
             {
                 Assert.Equal(0, clsCommonClass.fnMaxCode("NoSuchTable", "Code"));
                 Assert.False(clsCommonClass.fnFillComboList("SP_NoSuchProcedure", new ComboBox(), new SqlParameter[0]));
+                var dt = new DataTable();
+                dt.Columns.Add("Code", typeof(long));
+                dt.Columns.Add("Name");
+                dt.Rows.Add(0L, "x");
+                Assert.Equal(0, clsCRUD.DataProcessInsertQuery(dt, "NoSuchTable", "Code", 0, "N"));
                 Assert.Equal("Error Occured....Plz Contact Software Provider", boxes.Texts[0]);
                 Assert.StartsWith("Error:", boxes.Texts[1]);
+                Assert.StartsWith("Error:", boxes.Texts[2]);
             }
             Assert.Null(clsCommonClass.fnGetValueWithParameter("SP_FillList", new SqlParameter[0]));
             Assert.Equal(0, clsCommonClass.fnGetCode("NoSuchTable", "x"));
-            var dt = new DataTable();
-            dt.Columns.Add("Code", typeof(long));
-            dt.Columns.Add("Name");
-            dt.Rows.Add(0L, "x");
-            Assert.Equal(0, clsCRUD.DataProcessInsertQuery(dt, "NoSuchTable", "Code", 0, "N"));
         }
 
         [Fact]
@@ -97,6 +98,12 @@ namespace eShiksha.Tests
             Assert.Equal(2, clsCRUD.DataProcessInsertQuery(dt, "MainClassMaster", "MainClassCode", 2, "E"));
             Assert.Equal(new[] { "1 First", "2 Tisari", "3 Third's" },
                 Db.Query(Database, "SELECT MainClassCode, MainClassName FROM MainClassMaster ORDER BY 1").Rows.Cast<DataRow>().Select(r => r[0] + " " + r[1]));
+            var year = new DataTable();
+            year.Columns.Add("AyCode", typeof(long));
+            year.Columns.Add("FromDate", typeof(DateTime));
+            year.Rows.Add(0L, new DateTime(2025, 6, 1));
+            Assert.Equal(1, clsCRUD.DataProcessInsertQuery(year, "AyMaster", "AyCode", 0, "N"));
+            Assert.Equal(new DateTime(2025, 6, 1), Db.Scalar(Database, "SELECT FromDate FROM AyMaster"));
 
             var form = new Form();
             var text = new TextBox();
@@ -113,6 +120,7 @@ namespace eShiksha.Tests
             clsCRUD.SearchDefaultSetting(new Label(), new Label());
             var search = new ComboBox();
             form.Controls.Add(search);
+            clsCRUD.SearchDataSetting(search);
             clsCRUD.SearchDataSetting(search);
             Assert.Equal("--Select Search by --", search.Text);
 

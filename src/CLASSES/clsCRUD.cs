@@ -78,8 +78,9 @@ namespace eShiksha.CLASSES
 
                 return iMaxCode;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
+                MessageBox.Show("Error:" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return 0;
             }
         }
@@ -107,6 +108,10 @@ namespace eShiksha.CLASSES
             {
                 if (FieldValue.ToString() == "" || FieldValue.Length == 0 || FieldValue.ToString() == null)
                     FieldValue = "0";
+            }
+            else if (DataType == "DateTime")
+            {
+                FieldValue = string.Format("'{0}'", Convert.ToDateTime(FieldValue).ToString("MM/dd/yyyy HH:mm:ss"));
             }
             return FieldValue;
         }
@@ -199,6 +204,7 @@ namespace eShiksha.CLASSES
 
         public static void SearchDataSetting(ComboBox cmbSearchby)
         {
+            cmbSearchby.DataSource = null;
             cmbSearchby.Items.Clear();
             cmbSearchby.DataSource = dtSearch;
             cmbSearchby.DisplayMember = dtSearch.Columns["DisplayMember"].ToString();
