@@ -63,6 +63,7 @@ namespace eShiksha
                 txtSecondPassword.Text = string.Empty;
                 txtSecondPassword.Tag = string.Empty;
                 txtSecondPassword.Focus();
+                return;
             }
             // Ordered by AyCode descending with a break, so the password comes from the newest
             // academic year.
@@ -122,7 +123,7 @@ namespace eShiksha
 
         }
 
-        public void NewYearAYRecordInsertMainDatabase()
+        public bool NewYearAYRecordInsertMainDatabase()
         {
             #region Main Database
             strQuery = "SELECT  AyCode, AyName, FromDate, ToDate, DatabaseName FROM AyMaster ORDER BY AyCode DESC";
@@ -130,8 +131,8 @@ namespace eShiksha
             DataRow[] dr = dt1.Select("");
             try
             {
-                // Rows come newest first and the loop breaks after one, so only the latest year is
-                // read. With no rows, nothing is inserted and the fields keep "-".
+                // Rows come newest first and the loop returns after one, so only the latest year is
+                // read. With no rows, nothing is inserted, the fields keep "-" and false is returned.
                 foreach (DataRow dr1 in dr)
                 {
                     #region Database
@@ -172,7 +173,7 @@ namespace eShiksha
                     strQuery = "INSERT INTO AyMaster (AyCode, AyName,FromDate,ToDate,DatabaseName,DatabaseOpenStatus,TCAndAdmissionLock,DeleteFlag) VALUES (" + NewAyCode + ",'" + NewAyName + "','" + NewFromDate.Date.ToString("MM/dd/yyyy") + "','" + NewToDate.Date.ToString("MM/dd/yyyy") + "','" + DatabaseName + "','false','N','false')";
                     clsCommonClass.fnQueryInsertUpdateDelete(strQuery);
                     MessageBox.Show("School Main Database AyMaster Table New Year Record Insert Successfully", "AY Year Insert Record", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    break;
+                    return true;
                 }
             }
             catch (Exception ex)
@@ -180,6 +181,7 @@ namespace eShiksha
                 MessageBox.Show("Failed To Create New Year Database ..! ", "AY Year Creation", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             #endregion  
+            return false;
         }
         public void NewYearFolderCreate()
         {
@@ -233,7 +235,8 @@ namespace eShiksha
             #region AY Year Create & Database Connection
             //Old School Database Name
             //New Database
-            NewYearAYRecordInsertMainDatabase();
+            if (!NewYearAYRecordInsertMainDatabase())
+                return;
             NewYearFolderCreate();
             BackupandRestore();
             Program.DatabaseName = clsGlobalVariables.NewSchoolDatabaseName;
@@ -414,10 +417,10 @@ namespace eShiksha
                 Int64 NoOfMonth = 0;
 
                 // This counts the months from the academic start month to today, clamped to
-                // 0..FeesMonthlyNoOfMonth. For an April start run in June it gives 6 - 4 + 1 = 3.
-                // For the same start run in March it gives 0, because the count does not wrap past
-                // December. It reads clsGlobalVariables.AyFromDate, not the AYFromDate field.
-                NoOfMonth = DateTime.Now.Month - clsGlobalVariables.AyFromDate.Month + 1;
+                // 0..FeesMonthlyNoOfMonth. For an April start run in June it gives 6 - 4 + 1 = 3;
+                // run in March of the next calendar year it gives 12 + 3 - 4 + 1 = 12. It reads
+                // clsGlobalVariables.AyFromDate, not the AYFromDate field.
+                NoOfMonth = (DateTime.Now.Year - clsGlobalVariables.AyFromDate.Year) * 12 + DateTime.Now.Month - clsGlobalVariables.AyFromDate.Month + 1;
                 if (NoOfMonth <= 0)
                     NoOfMonth = 0;
                 if (NoOfMonth >= Convert.ToInt64(clsGlobalVariables.FeesMonthlyNoOfMonth))
@@ -488,6 +491,10 @@ namespace eShiksha
                                                                                 };
                             dtFeeCollection = clsCommonClass.fnGetValueWithParameter("SP_GetFeesBalance", FeesCollection);
                             DataRow[] drFeesCollection = dtFeeCollection.Select("");
+                            TotalPaidAmount = 0;
+                            TotalDiscount = 0;
+                            ReceiptPaidAmt = 0;
+                            ReceiptDisAmt = 0;
 
                             foreach (DataRow drFee in drFeesCollection)
                             {
@@ -600,12 +607,13 @@ namespace eShiksha
             }
             #endregion
 
-            NewYearFYRecordInsertMainDatabase();
+            if (!NewYearFYRecordInsertMainDatabase())
+                return;
             MessageBox.Show("Financial Year Generation Successfully...", "Confirmation", MessageBoxButtons.OK, MessageBoxIcon.Information);
             Application.Exit();
         }
 
-        public void NewYearFYRecordInsertMainDatabase()
+        public bool NewYearFYRecordInsertMainDatabase()
         {
             #region Main Database
             strQuery = "SELECT     FyCode, FyName, FromDate, ToDate  FROM FyMaster ORDER BY FyCode DESC";
@@ -649,7 +657,7 @@ namespace eShiksha
                     Program.objCon.Close();
                     strQuery = "INSERT INTO FyMaster (FyCode, FromDate,ToDate,DeleteFlag) VALUES (" + NewFyCode + ",'" + NewFromDate.Date.ToString("MM/dd/yyyy") + "','" + NewToDate.Date.ToString("MM/dd/yyyy") + "','false')";
                     clsCommonClass.fnQueryInsertUpdateDelete(strQuery);
-                    break;
+                    return true;
                 }
             }
             catch (Exception ex)
@@ -657,6 +665,7 @@ namespace eShiksha
                 MessageBox.Show("Failed To Create New Year Database ..! ", "FY Year Creation", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             #endregion
+            return false;
         }
         /// <summary>
         /// The old school database is backed up to Database\&lt;old&gt;.bak under the startup

@@ -79,7 +79,7 @@ namespace eShiksha.Tests
                 App.Click(form, form.cmbNewClientSoftware, "lr#import@");
             });
 
-            Assert.Equal(Enumerable.Repeat("Please Enter Password...", 4), boxes.Texts);
+            Assert.Equal(Enumerable.Repeat("Please Enter Password...", 3), boxes.Texts);
             Assert.Equal(1L, Db.Scalar(Main, "SELECT COUNT(*) FROM AyMaster"));
             Assert.Equal(1L, Db.Scalar(Main, "SELECT COUNT(*) FROM FyMaster"));
             Assert.Equal(4L, Db.Scalar(School, "SELECT COUNT(*) FROM StudInfoAll"));
@@ -152,6 +152,30 @@ namespace eShiksha.Tests
 
             Assert.Equal(new[] { "1 1500", "2 12000", "3 4800", "4 300" }, Rows(School, "SELECT RegID, OpeningBalance FROM StudInfoAll ORDER BY RegID"));
             Assert.Equal(0L, Db.Scalar(School, "SELECT COUNT(*) FROM StudentFeesOpeningBalance"));
+
+            // The monthly fee due so far counts June to March across the new calendar year: 10 months of 400.
+            clsGlobalVariables.AyFromDate = new DateTime(2024, 6, 1);
+            clsCommonClass.GetStudentOutstanding(3, new DateTime(2025, 3, 10));
+            Assert.Equal(4000, clsGlobalVariables.TotalRegIDFeesBalanceCurrMonth);
+        }
+
+        [Fact]
+        public void AcademicYearStopsWhenTheYearCannotBeRead()
+        {
+            Year();
+            Db.Run(Main, "UPDATE AyMaster SET FromDate = NULL");
+            Db.Settings();
+            Program.DatabaseName = Main;
+            Program.FyDatabaseConnection();
+            clsGlobalVariables.OldSchoolDatabaseName = School;
+            clsGlobalVariables.NewSchoolDatabaseName = NewSchool;
+            var form = new frmSoftwareUpdate();
+
+            var boxes = App.InLoop(() => { form.AYCreate(); System.Windows.Forms.Application.ExitThread(); });
+
+            Assert.Equal(new[] { "Failed To Create New Year Database ..! " }, boxes.Texts);
+            Assert.Equal(1L, Db.Scalar(Main, "SELECT COUNT(*) FROM AyMaster"));
+            Assert.Equal(0L, Db.Scalar("postgres", "SELECT COUNT(*) FROM pg_database WHERE datname = '" + NewSchool + "'"));
         }
     }
 }

@@ -984,7 +984,7 @@ namespace eShiksha.CLASSES
                 string AdmType = "N";
 
                 //Amt For Month.
-                MonthNo = TDate.Month - clsGlobalVariables.AyFromDate.Month + 1;
+                MonthNo = (TDate.Year - clsGlobalVariables.AyFromDate.Year) * 12 + TDate.Month - clsGlobalVariables.AyFromDate.Month + 1;
                 if (MonthNo < 0) MonthNo = 0;
                 //Jun  To details Upto May(n-1)
                 if (MonthNo > Convert.ToInt64(clsGlobalVariables.FeesMonthlyNoOfMonth)) MonthNo = Convert.ToInt64(clsGlobalVariables.FeesMonthlyNoOfMonth);//May
@@ -1031,6 +1031,8 @@ namespace eShiksha.CLASSES
                     tblsBal = fnGetValueWithParameter("SP_GetFeesBalance", SPara);
 
                     DataRow[] result = tblsBal.Select("");
+                    PaidAmt = 0;
+                    Discount = 0;
                     foreach (DataRow row in result)
                     {
                         PaidAmt = Convert.ToInt64(row["TotalPaidAmount"].ToString());
