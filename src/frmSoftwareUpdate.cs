@@ -684,7 +684,7 @@ namespace eShiksha
             try
             {
                 //Backup Database
-                clsCommonClass.fnQueryInsertUpdateDelete("BACKUP DATABASE [" + OldDatabaseName + "] to DISK = '" + BackupFilePath + "'");
+                clsCommonClass.fnQueryInsertUpdateDelete("BACKUP DATABASE [" + OldDatabaseName + "] to DISK = '" + BackupFilePath + "' WITH INIT");
                 // MOVE expects the logical files to be named after the old database and old
                 // database + "_log". If they are named otherwise, the restore throws and the outer
                 // catch shows the message.

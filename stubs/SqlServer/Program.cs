@@ -187,7 +187,7 @@ class Session
 
     static readonly Regex ProcedureStatement = new(@"^\s*(?:CREATE|ALTER)\s+PROC(?:EDURE)?\s+(?:\[?dbo\]?\.)?\[?(?<name>\w+)\]?(?<params>.*?)\bAS\s+(?<body>.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
     static readonly Regex SpecialStatement = new(
-        @"(?<backup>BACKUP\s+DATABASE\s*\[(?<db>[^\]]+)\]\s+TO\s+DISK\s*=\s*(?:'(?<path>(?:[^']|'')*)'|@(?<var>\w+)))" +
+        @"(?<backup>BACKUP\s+DATABASE\s*\[(?<db>[^\]]+)\]\s+TO\s+DISK\s*=\s*(?:'(?<path>(?:[^']|'')*)'|@(?<var>\w+))(?:\s+WITH\s+INIT\b)?)" +
         @"|(?<restore>RESTORE\s+DATABASE\s*\[(?<db>[^\]]+)\]\s+FROM\s+DISK\s*=\s*'(?<path>(?:[^']|'')*)'(?:\s+WITH\s+[^;]*)?)" +
         @"|(?<alter>ALTER\s+DATABASE\s*\[[^\]]+\]\s+MODIFY\s+FILE\s*\([^)]*\))", RegexOptions.IgnoreCase);
     static readonly Regex AliasFirst = new(@"\bSELECT\s+'(?<alias>[^']+)'\s*=\s*(?<expr>[^;\r\n]+?)\s*(?=;|\r|\n|$)", RegexOptions.IgnoreCase);
