@@ -50,6 +50,7 @@ namespace eShiksha.CLASSES
             catch (Exception ex)
             {
                 MessageBox.Show("Error:" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Program.objCon.Close();
                 return false;
             }
         }
@@ -98,6 +99,7 @@ namespace eShiksha.CLASSES
             catch (Exception ex)
             {
                 MessageBox.Show("Error:" + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                Program.objCon.Close();
                 return;
             }
         }
@@ -167,6 +169,7 @@ namespace eShiksha.CLASSES
             catch (System.Exception ex)
             {
                 Console.WriteLine("The Exception is : " + ex.Message);
+                Program.objCon.Close();
                 return null;
             }
         }
@@ -192,6 +195,7 @@ namespace eShiksha.CLASSES
             catch (System.Exception ex)
             {
                 Console.WriteLine("The Exception is : " + ex.Message);
+                Program.objCon.Close();
                 return null;
             }
         }
@@ -284,6 +288,7 @@ namespace eShiksha.CLASSES
             catch (System.Exception ex)
             {
                 Console.WriteLine("The Exception is : " + ex.Message);
+                Program.objCon.Close();
                 return null;
             }
         }
@@ -521,6 +526,7 @@ namespace eShiksha.CLASSES
                     else
                     {
                         s1 = "0";
+                        break;
                     }
                 }
                 return s1;
@@ -688,24 +694,26 @@ namespace eShiksha.CLASSES
                     
                     if (clsGlobalVariables.SMSType == "ZALRERA")
                     {
-                        myUri = "http://www.textgateway.example/api/smsapi.aspx?username=" + clsGlobalVariables.SMSUserName + "&password=" + clsGlobalVariables.Password + "&to=" + MobileNo + "&from=" + clsGlobalVariables.SenderID + "&message=" + Message + "&code=2";
+                        myUri = "http://www.textgateway.example/api/smsapi.aspx?username=" + clsGlobalVariables.SMSUserName + "&password=" + clsGlobalVariables.Password + "&to=" + MobileNo + "&from=" + clsGlobalVariables.SenderID + "&message=" + Uri.EscapeDataString(Message) + "&code=2";
                     }
                     else if (clsGlobalVariables.SMSType == "ZSMS")
                     {                      
-                        myUri = "http://sms.pushgateway.example/vendorsms/pushsms.aspx?user=" + clsGlobalVariables.SMSUserName + "&password=" + clsGlobalVariables.Password + "&msisdn=" + MobileNo + "&sid=" + clsGlobalVariables.SenderID + "&msg=" + Message + "&fl=0&gwid=2&dc=8";
+                        myUri = "http://sms.pushgateway.example/vendorsms/pushsms.aspx?user=" + clsGlobalVariables.SMSUserName + "&password=" + clsGlobalVariables.Password + "&msisdn=" + MobileNo + "&sid=" + clsGlobalVariables.SenderID + "&msg=" + Uri.EscapeDataString(Message) + "&fl=0&gwid=2&dc=8";
                     }
                     WebRequest request = WebRequest.Create(myUri);
                     // Get the response.
-                    HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                    System.IO.Stream dataStream = response.GetResponseStream();
-                    // Open the stream using a StreamReader for easy access.
-                    System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
-                    // Read the content.
-                    string responseFromServer = reader.ReadToEnd();
-                    // Clean up the streams and the response.
-                    response.Close();
-                    dataStream.Close();
-                    reader.Close();
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                    {
+                        System.IO.Stream dataStream = response.GetResponseStream();
+                        // Open the stream using a StreamReader for easy access.
+                        System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
+                        // Read the content.
+                        string responseFromServer = reader.ReadToEnd();
+                        // Clean up the streams and the response.
+                        response.Close();
+                        dataStream.Close();
+                        reader.Close();
+                    }
                     SMSpara[0] = new SqlParameter("@TID", TID);
                     tblLL = fnGetValueWithParameter("SP_UpdateSMSSending", SMSpara);
 

@@ -102,19 +102,23 @@ namespace eShiksha.CLASSES
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
-                HttpClient client = new HttpClient();
-                // The ClientCode parameter here is filled from DatabaseName, which matches the
-                // folder the download path reads from.
-                string WebUrlPath = clsGlobalVariables.WebSiteDownloadURL + "/api/FileUploadDownload/DeleteFile?ClientCode=" +
-                    clsGlobalVariables.DatabaseName + "&FileName=" + FileName;
-                HttpResponseMessage response = await client.DeleteAsync(WebUrlPath);
-                if (response.IsSuccessStatusCode)
+                using (HttpClient client = new HttpClient())
                 {
-                    Console.WriteLine("File uploaded successfully.");
-                }
-                else
-                {
-                    MessageBox.Show("File Upload Failed :" + response.RequestMessage, "Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    // The ClientCode parameter here is filled from DatabaseName, which matches the
+                    // folder the download path reads from.
+                    string WebUrlPath = clsGlobalVariables.WebSiteDownloadURL + "/api/FileUploadDownload/DeleteFile?ClientCode=" +
+                        clsGlobalVariables.DatabaseName + "&FileName=" + FileName;
+                    using (HttpResponseMessage response = await client.DeleteAsync(WebUrlPath))
+                    {
+                        if (response.IsSuccessStatusCode)
+                        {
+                            Console.WriteLine("File uploaded successfully.");
+                        }
+                        else
+                        {
+                            MessageBox.Show("File Upload Failed :" + response.RequestMessage, "Upload Error", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                        }
+                    }
                 }
                 Cursor.Current = Cursors.Default;
             }

@@ -176,7 +176,7 @@ namespace eShiksha.CLASSES
         /// </summary>
         public static void DigitOnly(object textbox, KeyPressEventArgs e)
         {
-            if ((Convert.ToInt32(e.KeyChar) >= 48 && Convert.ToInt32(e.KeyChar) <= 58) || Convert.ToInt32(e.KeyChar) == 44
+            if ((Convert.ToInt32(e.KeyChar) >= 48 && Convert.ToInt32(e.KeyChar) <= 57) || Convert.ToInt32(e.KeyChar) == 44
                 || Convert.ToInt32(e.KeyChar) == 13 || Convert.ToInt32(e.KeyChar) == 8
                 || Convert.ToInt32(e.KeyChar) == 40 || Convert.ToInt32(e.KeyChar) == 41 )
             {
