@@ -85,23 +85,23 @@ namespace eShiksha
                 clsGlobalVariables.FyPassword = dr1["FyP"].ToString();
                 break;
             }  
-            string PasswordCheck1="-";
+            string PasswordCheck="-";
             if (ButtonClickName == "AY")
             {
-                PasswordCheck1 = clsCommonClass.DecodePasswordToBase64(clsGlobalVariables.AyPassword);
+                PasswordCheck = clsCommonClass.DecodePasswordToBase64(clsGlobalVariables.AyPassword);
             }
             else if (ButtonClickName == "FY")
             {
-                PasswordCheck1 = clsCommonClass.DecodePasswordToBase64(clsGlobalVariables.FyPassword);
+                PasswordCheck = clsCommonClass.DecodePasswordToBase64(clsGlobalVariables.FyPassword);
             }
             else if (ButtonClickName == "AEImport")
-                PasswordCheck1 = "lr#Import@";
+                PasswordCheck = "lr#Import@";
             else if (ButtonClickName == "NC")
-                PasswordCheck1 = "lr#new@";
+                PasswordCheck = "lr#new@";
 
 
             // The comparison ignores case.
-            if (txtSecondPassword.Text == "" || txtSecondPassword.Text.ToString().ToLower() != PasswordCheck1.ToLower())
+            if (txtSecondPassword.Text == "" || txtSecondPassword.Text.ToString().ToLower() != PasswordCheck.ToLower())
             {
                 MessageBox.Show("Please Enter Password...", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 txtSecondPassword.Text = string.Empty;
@@ -281,8 +281,8 @@ namespace eShiksha
             {
                 if (dr1["Description"].ToString() == "-")
                 {
-                    string BlackTableName = dr1["BlankTableName"].ToString();
-                    strQuery = "Delete From " + BlackTableName + "";
+                    string BlankTableName = dr1["BlankTableName"].ToString();
+                    strQuery = "Delete From " + BlankTableName + "";
                 }
                 else
                 {
@@ -349,9 +349,9 @@ namespace eShiksha
                                                                         };
                         dtclass = clsCommonClass.fnGetValueWithParameter("SP_FillListWithCondition", ClassWiseRegID);
                         DataRow[] drClassWiseRegID = dtclass.Select();
-                        foreach (DataRow drFeeTitle in drClassWiseRegID)
+                        foreach (DataRow drRegID in drClassWiseRegID)
                         {
-                            OldRegId = Convert.ToInt64(drFeeTitle["RegID"].ToString());
+                            OldRegId = Convert.ToInt64(drRegID["RegID"].ToString());
                             // The admission date is 15 June of the calendar year in which the tool
                             // runs, whatever NewFromDate is.
                             DateTime dtAdmissionDate = new DateTime(DateTime.Now.Year, 6, 15);
@@ -568,8 +568,8 @@ namespace eShiksha
             {
                 if (dr1["Description"].ToString() == "-")
                 {
-                    string BlackTableName = dr1["BlankTableName"].ToString();
-                    strQuery = "Delete From " + BlackTableName + "";
+                    string BlankTableName = dr1["BlankTableName"].ToString();
+                    strQuery = "Delete From " + BlankTableName + "";
                 }
                 else
                 {
@@ -816,7 +816,7 @@ namespace eShiksha
             string strQuery = "-";
             Int64 NewRegId = 0;
             Int64 OldRegId = 0;
-            Int64 MyRegId = 0;
+            Int64 StudInfoRegId = 0;
             #endregion
             #region Copy Data
 
@@ -860,11 +860,11 @@ namespace eShiksha
                     Int64 RenewClassCode = Convert.ToInt64(DvCheckDetailIn.ToTable().Rows[0]["RenewClassCode"].ToString());
                     RenewMainClassCode = Convert.ToInt64(DvCheckDetailIn.ToTable().Rows[0]["RenewMainClassCode"].ToString());
                     NewRegId = clsCommonClass.fnMaxCode("StudInfoAll", "RegID");
-                    MyRegId = clsCommonClass.fnMaxCode("StudInfo", "RegID");
+                    StudInfoRegId = clsCommonClass.fnMaxCode("StudInfo", "RegID");
                     // The start is the larger of the StudInfoAll and StudInfo values, so rows
                     // already renumbered in StudInfo by earlier classes are not reused.
-                    if (MyRegId >= NewRegId)
-                        NewRegId = MyRegId;
+                    if (StudInfoRegId >= NewRegId)
+                        NewRegId = StudInfoRegId;
                     SqlParameter[] ClassWiseRegID = new SqlParameter[3]{
                                                                     new SqlParameter("@TableName", "ClassWiseRegID"),
                                                                     new SqlParameter("@WhereCondition", MaxClassCode),
@@ -872,9 +872,9 @@ namespace eShiksha
                                                                     };
                     dtclass = clsCommonClass.fnGetValueWithParameter("SP_FillListWithCondition", ClassWiseRegID);
                     DataRow[] drClassWiseRegID = dtclass.Select();
-                    foreach (DataRow drFeeTitle in drClassWiseRegID)
+                    foreach (DataRow drRegID in drClassWiseRegID)
                     {
-                        OldRegId = Convert.ToInt64(drFeeTitle["RegID"].ToString());
+                        OldRegId = Convert.ToInt64(drRegID["RegID"].ToString());
                         DateTime dtAdmissionDate = new DateTime(DateTime.Now.Year, 6, 15);
                         if (clsGlobalVariables.AdmissionTimeClassAllClassDisplay == "Y")
                             strQuery = "Update StudInfo Set RegID = " + NewRegId + ", RegNo = 0, AyCode = " + clsGlobalVariables.AyCode + ", ClassCode = " + RenewClassCode + ", MainClassCode = " + RenewMainClassCode + ", EntryFrom = 'E', AdmittionDate = '" + dtAdmissionDate.Date.ToString("MM/dd/yyyy") + "', AdmissionType = 'N' where RegID = " + OldRegId + "";
