@@ -28,7 +28,6 @@ namespace eShiksha
         DateTime FYToDate;
         Int64 FyCode;
         Int64 NewFyCode;
-        string _UserName = string.Empty;
         string ButtonClickName = "-";
         string strQuery = "-";
         string DatabaseName = "-";
@@ -101,7 +100,7 @@ namespace eShiksha
 
 
             // The comparison ignores case.
-            if (txtSecondPassword.Text == "" || txtSecondPassword.Text.ToString().ToLower() != PasswordCheck.ToLower())
+            if (txtSecondPassword.Text == "" || txtSecondPassword.Text.ToLower() != PasswordCheck.ToLower())
             {
                 MessageBox.Show("Please Enter Password...", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 txtSecondPassword.Text = string.Empty;
@@ -143,12 +142,12 @@ namespace eShiksha
                     NewAyCode = AyCode + 1;
                     clsGlobalVariables.AyCode = NewAyCode;
                     //AyName
-                    AyName = Convert.ToString(dr1["AyName"].ToString());
+                    AyName = dr1["AyName"].ToString();
                     //Old Year
                     AYFromDate = Convert.ToDateTime(dr1["FromDate"].ToString());
                     AYToDate = Convert.ToDateTime(dr1["ToDate"].ToString());
                     //Old School Database Name
-                    DatabaseName = Convert.ToString(dr1["DatabaseName"].ToString());
+                    DatabaseName = dr1["DatabaseName"].ToString();
                     // These are the two-digit years of the year being closed. With years 2023 and
                     // 2024 and DatabaseName "Db", the old database becomes "Db23-24".
                     AYFromDateTwoDigit = AYFromDate.ToString("yy");
@@ -398,13 +397,9 @@ namespace eShiksha
             {
                 DataTable dt = new DataTable();
                 DataTable dtReg = new DataTable();
-                DataTable dtClass = new DataTable();
-                DataTable dtCheck = new DataTable();
                 DataTable dtFeeCollection = new DataTable();
                 Int64 FeesAmount = 0;
                 Int64 FeesAmountb = 0;
-                Int64 FeesPaidAmount = 0;
-                Int64 FeesDisAmount = 0;
                 Int64 FeesDue = 0;
                 Int64 FeeTitleCode = 0;
                 Int64 FeeInstallementCode = 0;
@@ -427,7 +422,6 @@ namespace eShiksha
                     NoOfMonth = Convert.ToInt64(clsGlobalVariables.FeesMonthlyNoOfMonth);
                 string strQuery = string.Empty;
                 string strQuery1 = string.Empty;
-                string strQuery2 = string.Empty;
 
                 #region StudentTable
                 string Criteria = "-";
@@ -435,7 +429,7 @@ namespace eShiksha
                 // AyCode - 1 is the year being closed, because NewYearAYRecordInsertMainDatabase
                 // has already moved clsGlobalVariables.AyCode to the new code. Only EntryFrom 'A'
                 // students are read, so enquiry rows marked 'E' get no balance.
-                Criteria = "StudInfoReport.AyCode = " + Convert.ToInt32(clsGlobalVariables.AyCode - 1) + "";
+                Criteria = "StudInfoReport.AyCode = " + (clsGlobalVariables.AyCode - 1) + "";
                 Criteria = Criteria + " And StudInfoReport.EntryFrom ='A'";
 
                 strQuery = "SELECT * from StudInfoReport Where " + Criteria + "";
@@ -443,13 +437,13 @@ namespace eShiksha
                 DataRow[] drStudInfoAll = dt.Select("");
                 foreach (DataRow dr in drStudInfoAll)
                 {
-                   Int64 RegId = RegId = Convert.ToInt64(dr["RegID"].ToString());
+                   Int64 RegId = Convert.ToInt64(dr["RegID"].ToString());
 
                     if (clsGlobalVariables.StudentOpeningBalance == "H")
                     {
                         // Old rows for the student are deleted first, so a rerun does not add
                         // duplicate opening balances.
-                        strQuery = "Delete From StudentFeesOpeningBalance Where RegID = " + Convert.ToInt64(RegId) + "";
+                        strQuery = "Delete From StudentFeesOpeningBalance Where RegID = " + RegId + "";
                         clsCommonClass.fnQueryInsertUpdateDelete(strQuery);
                         #region Fee Title Fees Collection
 
@@ -553,9 +547,6 @@ namespace eShiksha
         public void NewYear()
         {
             Program.SchoolDatabase();
-            DataView DvCheckDetailIn = new DataView();
-            DataTable dt = new DataTable();
-            DataTable dtclass = new DataTable();
             DataTable dtRecord = new DataTable();
             string strQuery = "-";
             #region Table Blank
@@ -599,7 +590,7 @@ namespace eShiksha
                 AYFromDate = Convert.ToDateTime(dr1["FromDate"].ToString());
                 AYToDate = Convert.ToDateTime(dr1["ToDate"].ToString());
                 //Old School Database Name
-                DatabaseName = Convert.ToString(dr1["DatabaseName"].ToString());
+                DatabaseName = dr1["DatabaseName"].ToString();
                 AYFromDateTwoDigit = AYFromDate.ToString("yy");
                 AYToDateTwoDigit = AYToDate.ToString("yy");
                 clsGlobalVariables.OldSchoolDatabaseName = DatabaseName + AYFromDateTwoDigit + "-" + AYToDateTwoDigit;
@@ -630,7 +621,7 @@ namespace eShiksha
                     // clsGlobalVariables.FYCode holds the new code from here on.
                     clsGlobalVariables.FYCode = NewFyCode;
                     //FyName
-                    FyName = Convert.ToString(dr1["FyName"].ToString());
+                    FyName = dr1["FyName"].ToString();
                     //Old Year
                     FYFromDate = Convert.ToDateTime(dr1["FromDate"].ToString());
                     FYToDate = Convert.ToDateTime(dr1["ToDate"].ToString());
@@ -926,12 +917,12 @@ namespace eShiksha
                     // AyCode
                     clsGlobalVariables.AyCode = Convert.ToInt32(dr1["AyCode"].ToString());
                     //AyName
-                    AyName = Convert.ToString(dr1["AyName"].ToString());
+                    AyName = dr1["AyName"].ToString();
                     //Old Year
                     AYFromDate = Convert.ToDateTime(dr1["FromDate"].ToString());
                     AYToDate = Convert.ToDateTime(dr1["ToDate"].ToString());
                     //Old School Database Name
-                    DatabaseName = Convert.ToString(dr1["DatabaseName"].ToString());
+                    DatabaseName = dr1["DatabaseName"].ToString();
                     AYFromDateTwoDigit = AYFromDate.ToString("yy");
                     AYToDateTwoDigit = AYToDate.ToString("yy");
                     clsGlobalVariables.SchoolDatabaseName = DatabaseName + AYFromDateTwoDigit + "-" + AYToDateTwoDigit;

@@ -40,7 +40,7 @@ namespace eShiksha.CLASSES
             newList.currentPosition = this.currentPosition;
             newList.StringList = (string[])StringList.Clone();
 
-            ppenum = (UCOMIEnumString)newList;
+            ppenum = newList;
         }
         private int currentPosition = 0;
     }

@@ -16,21 +16,21 @@ namespace eShiksha.CLASSES
                 long iMaxCode = 0;
 
                 string FieldType = "-";
-                string FieldNames = "-", FieldValues = "-";
+                string FieldNames = "-";
                 string FieldValue = "-";
                 AllColumnName = "-"; AllColumnValue = "-";
 
                 for (int i = 0; i < dt.Columns.Count; i++)
                 {
-                    FieldType = dt.Columns[i].DataType.Name.ToString();
-                    FieldNames = dt.Columns[i].ColumnName.ToString();
+                    FieldType = dt.Columns[i].DataType.Name;
+                    FieldNames = dt.Columns[i].ColumnName;
                     FieldValue = dt.Rows[0][FieldNames].ToString();
                     FieldValue = DefaultValue(FieldValue, FieldType);
 
                     if (AllColumnName == "-")
-                        AllColumnName = FieldNames.ToString();
+                        AllColumnName = FieldNames;
                     else
-                        AllColumnName = AllColumnName + "," + FieldNames.ToString();
+                        AllColumnName = AllColumnName + "," + FieldNames;
 
                     if (i != 0)
                     {
@@ -38,9 +38,9 @@ namespace eShiksha.CLASSES
                         {
 
                             if (AllColumnValue == "-")
-                                AllColumnValue = FieldValue.ToString();
+                                AllColumnValue = FieldValue;
                             else
-                                AllColumnValue = AllColumnValue + "," + FieldValue.ToString();
+                                AllColumnValue = AllColumnValue + "," + FieldValue;
 
                         }
                         else if (clsGlobalVariables.BackendDatabase == "Access")
@@ -100,13 +100,13 @@ namespace eShiksha.CLASSES
         {
             if (DataType == "String" || DataType == "Boolean")
             {
-                if (FieldValue.ToString() == "" || FieldValue.Length == 0 || FieldValue.ToString() == null)
+                if (FieldValue == "" || FieldValue.Length == 0 || FieldValue == null)
                     FieldValue = "-";
                 FieldValue = string.Format("N'{0}'", FieldValue.Replace("'", "''"));
             }
             else if (DataType == "Int16" || DataType == "Int32" || DataType == "Int64" || DataType == "Decimal" || DataType == "Double" || DataType == "Single")
             {
-                if (FieldValue.ToString() == "" || FieldValue.Length == 0 || FieldValue.ToString() == null)
+                if (FieldValue == "" || FieldValue.Length == 0 || FieldValue == null)
                     FieldValue = "0";
             }
             else if (DataType == "DateTime")
@@ -121,7 +121,7 @@ namespace eShiksha.CLASSES
             DataTable dt = new DataTable();
             ClearDataTable(dt);
 
-            if (SQLQuery.ToString().Trim() == "")
+            if (SQLQuery.Trim() == "")
                 SQLQuery = "-";            
 
             SqlParameter[] param = {                                             
@@ -142,7 +142,7 @@ namespace eShiksha.CLASSES
             DataTable dt = new DataTable();
             ClearDataTable(dt);
 
-            if (SQLQuery.ToString().Trim() == "")
+            if (SQLQuery.Trim() == "")
                 SQLQuery = "-";            
 
             SqlParameter[] param = {                                             
@@ -168,7 +168,7 @@ namespace eShiksha.CLASSES
             DataTable dt = new DataTable();
             ClearDataTable(dt);
 
-            if (SQLQuery.ToString().Trim() == "")
+            if (SQLQuery.Trim() == "")
                 SQLQuery = "-";
 
             SqlParameter[] param = {                                             
@@ -216,8 +216,6 @@ namespace eShiksha.CLASSES
         {
             try
             {
-                string strSQLCommon = QueryString;
-
                 SqlParameter[] param = {                                             
                                              new SqlParameter("@Query",QueryString)};
 

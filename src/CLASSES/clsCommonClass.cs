@@ -458,22 +458,19 @@ namespace eShiksha.CLASSES
         public static string fnMarathiToEng(string NumStr)
         {
             string[] AllValue;
-            int T = 0;
             string s1;
             try
             {
-                string[] EngCharcters = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", ".", "," };
                 int countag = NumStr.Length;
                 AllValue = new string[countag];
                 for (int i = 0; i < countag; i++)
                 {
                     AllValue[i] = NumStr.Substring(i, 1);
-                    T = T + 1;
                 }
                 s1 = "";
                 for (int j = 0; j < AllValue.Length; j++)
                 {
-                    string KeyString = AllValue[j].ToString();
+                    string KeyString = AllValue[j];
 
                     if (KeyString == "०" || KeyString == "0")
                     {
@@ -515,11 +512,11 @@ namespace eShiksha.CLASSES
                     {
                         s1 = s1 + "9";
                     }
-                    else if (KeyString == "." || KeyString == ".")
+                    else if (KeyString == ".")
                     {
                         s1 = s1 + ".";
                     }
-                    else if (KeyString == "," || KeyString == ",")
+                    else if (KeyString == ",")
                     {
                         s1 = s1 + ",";
                     }
@@ -541,17 +538,14 @@ namespace eShiksha.CLASSES
         public static string fnMarathiToEngForDonationReceipt(string NumStr)
         {
             string[] AllValue;
-            int T = 0;
             string s1;
             try
             {
-                string[] EngCharcters = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9", ".", "," };
                 int countag = NumStr.Length;
                 AllValue = new string[countag];
                 for (int i = 0; i < countag; i++)
                 {
                     AllValue[i] = NumStr.Substring(i, 1);
-                    T = T + 1;
                 }
                 s1 = "";
                 for (int j = 0; j < AllValue.Length; j++)
@@ -560,7 +554,7 @@ namespace eShiksha.CLASSES
                     { }
                     else 
                     {
-                        string KeyString = AllValue[j].ToString();
+                        string KeyString = AllValue[j];
 
                         if (KeyString == "०" || KeyString == "0")
                         {
@@ -679,8 +673,6 @@ namespace eShiksha.CLASSES
                 SqlParameter[] SMSpara = new SqlParameter[1];
                 DataTable tbls;
                 tbls = new DataTable();
-                DataTable tblLL;
-                tblLL = new DataTable();
                 string myUri = "";
                 SMSpara[0] = new SqlParameter("@RecordSelection", "SMSSending");
                 tbls = fnGetValueWithParameter("SP_EditRecord", SMSpara);
@@ -715,7 +707,7 @@ namespace eShiksha.CLASSES
                         reader.Close();
                     }
                     SMSpara[0] = new SqlParameter("@TID", TID);
-                    tblLL = fnGetValueWithParameter("SP_UpdateSMSSending", SMSpara);
+                    fnGetValueWithParameter("SP_UpdateSMSSending", SMSpara);
 
                 }
 
@@ -773,7 +765,7 @@ namespace eShiksha.CLASSES
         public static void PercentageChecking(System.Object sender, System.EventArgs e)
         {
             TextBox f = (TextBox)sender;
-            f.Text = fnMarathiToEng(f.Text.ToString());
+            f.Text = fnMarathiToEng(f.Text);
 
             if (f.Text.Trim() != string.Empty)
             {
@@ -895,12 +887,11 @@ namespace eShiksha.CLASSES
             DataTable tbl = new DataTable();
             try
             {
-                string qry = QueryString;
                 if (Program.objCon.State == System.Data.ConnectionState.Closed)
                 {
                     Program.objCon.Open();
                 }
-                SqlDataAdapter adp = new SqlDataAdapter(qry, Program.objCon);
+                SqlDataAdapter adp = new SqlDataAdapter(QueryString, Program.objCon);
                 adp.Fill(tbl);
                 adp.Dispose();
                 Program.objCon.Close();
@@ -917,12 +908,11 @@ namespace eShiksha.CLASSES
         {
             try
             {
-                string qry = QueryString;
                 if (Program.objCon.State == System.Data.ConnectionState.Closed)
                 {
                     Program.objCon.Open();
                 }
-                SqlCommand cmd = new SqlCommand(qry, Program.objCon);
+                SqlCommand cmd = new SqlCommand(QueryString, Program.objCon);
                 cmd.ExecuteNonQuery();
                 Program.objCon.Close();
             }
@@ -979,7 +969,7 @@ namespace eShiksha.CLASSES
                 tblsBal = new DataTable();
                 vwx = new DataView();
 
-                long DueAmt = 0, DueAmtCurrMon = 0, PaidAmt = 0, Discount = 0;
+                long DueAmt = 0, PaidAmt = 0, Discount = 0;
                 long NewAmount = 0, OpAmt = 0, TDueAmt = 0;
                 long FeesTitleCode = 0;
 

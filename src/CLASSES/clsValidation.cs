@@ -260,7 +260,7 @@ namespace eShiksha.CLASSES
         {
             bool isValid = false;
             // Only a truly empty string fails this check, so text made only of spaces passes.
-            if (txt.Text.ToString() == string.Empty)
+            if (txt.Text == string.Empty)
             {
                 System.Windows.Forms.MessageBox.Show("Please Enter '" + Meassage + "'");
                 txt.Focus();
@@ -268,7 +268,7 @@ namespace eShiksha.CLASSES
             }
             else
             {
-                if (txt.Text.ToString() != string.Empty)
+                if (txt.Text != string.Empty)
                 {
                     isValid = true;
                 }
@@ -313,7 +313,7 @@ namespace eShiksha.CLASSES
         /// </summary>
         public static void txtTitleCase(object textbox,EventArgs e)
         {
-            (textbox as TextBox).Text=ToTitleCase((textbox as TextBox).Text.ToString());
+            (textbox as TextBox).Text=ToTitleCase((textbox as TextBox).Text);
         }
     }
 }
