@@ -9,7 +9,7 @@ using Xunit;
 
 namespace eShiksha.Tests
 {
-    // Jobs 7, 8, 9 and 11: the data-access helpers, CRUD, customer master and database backup.
+    // The data-access helpers, CRUD, customer master and database backup.
     public class DataHelperTests
     {
         const string Database = "HelperDb";

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace eShiksha.Tests
 {
-    // Jobs 13 and 14: data-entry checks and form helpers.
+    // Data-entry checks and form helpers.
     public class FormHelperTests
     {
         static KeyPressEventArgs Key(char c) => new KeyPressEventArgs(c);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace eShiksha.Tests
 {
-    // Job 1: the program starts on the main database named in App.config and opens its window.
+    // The program starts on the main database named in App.config and opens its window.
     public class StartTests
     {
         [Fact]

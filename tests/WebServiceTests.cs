@@ -6,7 +6,7 @@ using Xunit;
 
 namespace eShiksha.Tests
 {
-    // Jobs 10 and 12: SMS sending through the gateways and documents on the web service, both stood in by stubs/WebService.
+    // SMS sending through the gateways and documents on the web service, both stood in by stubs/WebService.
     public class WebServiceTests
     {
         const string Database = "WebDb";

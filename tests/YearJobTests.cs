@@ -6,7 +6,7 @@ using Xunit;
 
 namespace eShiksha.Tests
 {
-    // Jobs 2-6: the window's buttons, the password panel and their actions.
+    // The window's buttons, the password panel and their actions.
     public class YearJobTests
     {
         const string Main = "eShikshaMain", School = "Sch24-25", NewSchool = "Sch25-26";
