@@ -18,7 +18,7 @@ namespace eShiksha.CLASSES
                 source.StringList[i] = dt.Rows[i][1].ToString();
             }
 
-            IAutoComplete2 autoComplete = (IAutoComplete2)new AutoComplete();
+            IAutoComplete2 autoComplete = new AutoComplete();
             autoComplete.SetOptions(AUTOCOMPLETEOPTIONS.ACO_AUTOSUGGEST);
             autoComplete.Init(txtList.Handle, source, null, null);
         }
