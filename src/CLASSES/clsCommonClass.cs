@@ -701,8 +701,7 @@ namespace eShiksha.CLASSES
                         System.IO.StreamReader reader = new System.IO.StreamReader(dataStream);
                         // Read the content.
                         string responseFromServer = reader.ReadToEnd();
-                        // Clean up the streams and the response.
-                        response.Close();
+                        // Clean up the streams; the using block closes the response.
                         dataStream.Close();
                         reader.Close();
                     }
